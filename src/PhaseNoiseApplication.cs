@@ -71,6 +71,7 @@ namespace Agilent.SA.PhaseNoise {
 			DataDictionary.Add( "Preselector Center",
 			                    m_preselectorCenter );
 			_scpiExtender.SetImmediateActionCommand( m_preselectorCenter, "[:SENSe]:POWer[:RF]:PCENter" );
+			m_commonPreselCenter = new CommonPreselectorCenter( m_preselectorCenter );
 
             // The carrier search command is registered only when the instrument can count
             // frequency; AutoTune then forwards only to Log Plot or Spot Frequency and does
@@ -301,12 +302,22 @@ namespace Agilent.SA.PhaseNoise {
 			InitializeModeParams();
 
 
+			_calcClimitsFail = new CalcClimitsFail();
 			DataCollector.Collect(_calcClimitsFail, this, false, ScpiExtender);
 
 			MeasurementSwappedEvent += PhaseNoiseApplication_MeasurementSwappedEvent;
 			DataDictionary.Presetted += DataDictionary_Presetted;
 			PresetAfterFirstLoadComplete += OnPresetAfterFirstLoadComplete;
             InitializeEvents();
+		}
+
+		/// <summary>
+		/// Adds the mode's keyed parameters to the data dictionary under their keys.
+		/// </summary>
+		private void InitializeModeParams() {
+			DataDictionary.Add( m_minCarrierPower.Key, m_minCarrierPower );
+			DataDictionary.Add( m_extGainValueSelect.Key, m_extGainValueSelect );
+			DataDictionary.Add( m_optAttenMinClip.Key, m_optAttenMinClip );
 		}
 
 		protected override void AddScpi( ScpiTree theTree ) {
