@@ -109,9 +109,13 @@ namespace Agilent.SA.Application
 
         protected internal virtual void DoStop() { }
 
-        /// <summary>Start-up after the view exists: DoStart, the first mode preset, then its event.</summary>
+        /// <summary>
+        /// Start-up after the view exists: the first load of the start measurement raises its swap,
+        /// then DoStart, the first mode preset and its event.
+        /// </summary>
         internal void Start()
         {
+            MeasurementSwappedEvent?.Invoke(this, EventArgs.Empty);
             DoStart();
             DataDictionary.Preset();
             PresetAfterFirstLoadComplete?.Invoke(this, EventArgs.Empty);

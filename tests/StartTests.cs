@@ -31,6 +31,12 @@ namespace Agilent.SA.PhaseNoise.Tests
             Assert.Equal("LPL", App.CurrentMeasurement.Name);
             Assert.IsType<LogPlotViewContainer>(form.View.ActiveMeasurementView);
             Assert.Contains("LPL: single mode", Printed());
+            Click("Save");
+            Assert.True(((ExportDataPanel)Menu).TraceButton.Enabled);
+            Click("Recall");
+            Click("Data (Import)");
+            var import = (ImportDataPanel)Menu;
+            Assert.True(import.TraceButton.Enabled && import.OpenButton.Enabled);
         }
 
         [Fact]
