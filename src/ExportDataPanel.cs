@@ -205,7 +205,7 @@ namespace Agilent.SA.PhaseNoise
 
         /// <summary>
         /// Shows exactly one of the two measurement-results keys and swaps in the matching one-of-N
-        /// set. The list is cleared before it is reassigned.
+        /// set.
         /// </summary>
         private void ChangeVisibleKeys()
         {
@@ -226,7 +226,6 @@ namespace Agilent.SA.PhaseNoise
                 m_oneOfNList = m_soAppsCollection;
             }
 
-            this.OneOfNButtonList.Clear();
             this.OneOfNButtonList = m_oneOfNList;
 
         }

@@ -101,7 +101,6 @@ namespace Agilent.SA.Path
     /// <summary>A menu of soft keys, placed at their positions under its title.</summary>
     public class SoftPanel : UserControl
     {
-        readonly OneOfNButtonCollection m_group = new OneOfNButtonCollection();
         readonly Label m_title = new Label { Location = new Point(1, 0), Size = new Size(153, 38), TextAlign = ContentAlignment.MiddleCenter };
 
         public SoftPanel(IDataDictionary data = null)
@@ -117,22 +116,13 @@ namespace Agilent.SA.Path
         /// <summary>The container showing this panel.</summary>
         public Control ParentControl { get; set; }
 
-        /// <summary>The panel's one-of-N group: setting it takes the keys into the group.</summary>
-        public OneOfNButtonCollection OneOfNButtonList
-        {
-            get { return m_group; }
-            set
-            {
-                if (value == m_group) return;
-                m_group.Clear();
-                m_group.AddRange(value);
-            }
-        }
+        /// <summary>The panel's one-of-N group.</summary>
+        public OneOfNButtonCollection OneOfNButtonList { get; set; } = new OneOfNButtonCollection();
 
         /// <summary>Latches the key and unlatches the rest of the group.</summary>
         public void UpdateSelection(SoftKeyBase key)
         {
-            foreach (SoftKeyBase other in m_group) other.KeyState = SoftKeyStates.normal;
+            foreach (SoftKeyBase other in OneOfNButtonList) other.KeyState = SoftKeyStates.normal;
             key.KeyState = SoftKeyStates.latched;
         }
 

@@ -64,6 +64,7 @@ namespace Agilent.SA.PhaseNoise.Tests
             Assert.False(IsShown("Marker Table"));
             Click("Data");
             Assert.Same(export, Menu);
+            Assert.Equal(SoftKeyStates.normal, export.TraceButton.KeyState);
             Click("Save As...");
             Assert.Equal("Exported MeasResults 1", Printed());
         }
