@@ -65,7 +65,7 @@ namespace Agilent.SA.PhaseNoise
             m_oneOfNList.Add(m_measResultBtn);
             OneOfNButtonList = m_oneOfNList;
 
-            // Initialize the Select3TracesPanel for the branch button.
+            // Initialize the SelectTracePanel for the branch button.
             m_selectTracePanel = new SelectTracePanel(null);
             // All three trace keys share one handler, which reads the trace number from
             // ButtonData.
@@ -75,7 +75,7 @@ namespace Agilent.SA.PhaseNoise
 
             m_traceBtn.BranchContext = m_selectTracePanel;
 
-            // Initialize the Select2MeasResultsPanel for the branch button.
+            // Initialize the SelectMeasResultsPanel for the branch button.
             m_selectMeasResultsPanel = new SelectMeasResultsPanel(null);
             m_selectMeasResultsPanel.DataButton.Click += new System.EventHandler(this.SelectMeasResultsPanelButton_Click);
             m_selectMeasResultsPanel.MarkerTableButton.Click += new System.EventHandler(this.SelectMeasResultsPanelButton_Click);
@@ -107,7 +107,7 @@ namespace Agilent.SA.PhaseNoise
         {
             OneOfNSelectionButton theSender = (OneOfNSelectionButton)sender;
             // The supplemental text becomes "Data" or "Marker Table". OnClickSaveAs and
-            // m_lplMeasResultBtn_Click compare against these exact strings.
+            // m_lplMeasResultsBtn_Click compare against these exact strings.
             m_lplMeasResultsBtn.SupplementalText = theSender.ButtonData.ToString();
 
             m_selectedButton = m_lplMeasResultsBtn;
@@ -152,7 +152,7 @@ namespace Agilent.SA.PhaseNoise
             this.UpdateSelection(m_traceBtn);  //4/17/2010
         }
 
-        private void m_lplMeasResultBtn_Click(object sender, EventArgs e)
+        private void m_lplMeasResultsBtn_Click(object sender, EventArgs e)
         {
             m_dataFileType = DataFileType.MeasResultsTable;
 
@@ -385,7 +385,7 @@ namespace Agilent.SA.PhaseNoise
 			this.m_lplMeasResultsBtn.TabIndex = 8;
             this.m_lplMeasResultsBtn.TextAlignment = System.Drawing.ContentAlignment.MiddleRight; 
 			this.m_lplMeasResultsBtn.UserEnabled = false;
-			this.m_lplMeasResultsBtn.Click += new System.EventHandler(this.m_lplMeasResultBtn_Click);
+			this.m_lplMeasResultsBtn.Click += new System.EventHandler(this.m_lplMeasResultsBtn_Click);
 
 			// 
 			// ExportDataPanel

@@ -526,20 +526,20 @@ namespace Agilent.SA.PhaseNoise {
 			// Cast throws if the platform database lacks PreampMaxFreq or holds a non-double
 			// there; m_platformDB is set in Initialize, so this handler must not fire before
 			// Initialize runs.
-			var PreampMaxFreq = (double)m_platformDB["PreampMaxFreq"];
+			var preampMaxFreq = (double)m_platformDB["PreampMaxFreq"];
 
-			bool internalPreAmpalbe = true;
+			bool internalPreampAvailable = true;
 
 			// Exact comparison with zero is deliberate: the database value is a stored marker, not
 			// a computed frequency.
-			if ( PreampMaxFreq == 0.0 ) {
-				internalPreAmpalbe = false;
+			if ( preampMaxFreq == 0.0 ) {
+				internalPreampAvailable = false;
 			}
 
 			var internalPreamp = DataDictionary.SafeGet<IBooleanParameter>("Internal Preamp");
 			var internalPreampBand = DataDictionary.SafeGet<IEnumParameter>("Internal Preamp Band");
 
-			if ( !internalPreAmpalbe ){
+			if ( !internalPreampAvailable ){
 				internalPreamp.Enabled = false;
 				internalPreampBand.Enabled = false;
 				// The not-available text is always fetched in English, while the ordinary disabled
