@@ -199,7 +199,7 @@ namespace Agilent.SA.PhaseNoise
         /// </summary>
         private bool IsLPL()
         {
-            return (this.m_application.CurrentMeasurement.ScpiName == "LPLot") ? true : false;
+            return this.m_application.CurrentMeasurement.ScpiName == "LPLot";
         }
 
 
@@ -257,10 +257,8 @@ namespace Agilent.SA.PhaseNoise
                     return;
                 }
 
-                bool isSaveSuccessful = false;
-
                 // The marker table is exported with the fixed index 2.
-                isSaveSuccessful = m_saveRecallService.ExportAsDataToFile(DataContainerType.MarkerTable, 2);
+                bool isSaveSuccessful = m_saveRecallService.ExportAsDataToFile(DataContainerType.MarkerTable, 2);
 
                 // After saving, remove the FileDirectoryNameEntryPanel and close the parent panel.
                 SoftPanelContainer theParent = this.ParentControl as SoftPanelContainer;

@@ -472,8 +472,8 @@ namespace Agilent.SA.PhaseNoise {
 
             // An empty SCPI path is given when the hardware lacks the feature, so the parameter is
             // still listed for sharing but gets no command in this mode.
-            _sharingTable.Add("Mechanical Atten", new SharingInfo(IoUtils.AttenIsAvailable ? ScpiStrings.SensPowRfAtt : System.String.Empty, disabled: true));
-            _sharingTable.Add("Mechanical Atten Auto", new SharingInfo(IoUtils.AttenIsAvailable ? ScpiStrings.SensPowRfAttAuto : System.String.Empty, disabled: true));
+            _sharingTable.Add("Mechanical Atten", new SharingInfo(IoUtils.AttenIsAvailable ? ScpiStrings.SensPowRfAtt : string.Empty, disabled: true));
+            _sharingTable.Add("Mechanical Atten Auto", new SharingInfo(IoUtils.AttenIsAvailable ? ScpiStrings.SensPowRfAttAuto : string.Empty, disabled: true));
             _sharingTable.Add("Electrical Atten", new SharingInfo(IoUtils.AttenIsAvailable ? ScpiStrings.SensPowRfEatt : string.Empty, disabled: true));
             _sharingTable.Add("Electrical Atten State", new SharingInfo(IoUtils.AttenIsAvailable ? ScpiStrings.SensPowRfEattStat : string.Empty, disabled: true));
             _sharingTable.Add("SecondInputAtten", new SharingInfo(IoUtils.RFInput2mmWaveAvailable ? ScpiStrings.SensPowRfFrat : string.Empty, disabled: true));

@@ -38,9 +38,9 @@ namespace Agilent.SA.PhaseNoise
             
             // Each key carries its trace number, 1 to 3, as a boxed int; UpdateSelection passes
             // this value on, so it must stay in step with the label.
-            m_trace1Button.ButtonData = (object)1;
-            m_trace2Button.ButtonData = (object)2;
-            m_trace3Button.ButtonData = (object)3;
+            m_trace1Button.ButtonData = 1;
+            m_trace2Button.ButtonData = 2;
+            m_trace3Button.ButtonData = 3;
 
             // The group is assigned before the Click handlers are attached, so the panel already
             // knows the group when the first selection arrives.
